@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BtnPause : MonoBehaviour
+{
+	void OnClick()
+	{
+		GameManager.EnterGameState(GameState.Pause);
+		MenuManager.EnterMenuState(MenuState.PauseMenu);
+	}
+}
