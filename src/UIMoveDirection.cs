@@ -1,0 +1,7 @@
+public enum UIMoveDirection
+{
+	Up,
+	Down,
+	Left,
+	Right
+}

@@ -1,0 +1,5 @@
+public enum UIMoveStyle
+{
+	OnOff,
+	FlyInOut
+}
