@@ -42,15 +42,15 @@ public static class Program
 
 	public static void Step(string line)
 	{
-		var numbers = line.Split(';').Select(part => part.Split(' ', StringSplitOptions.RemoveEmptyEntries)).Where(words => words.Length > 0).ToArray();
+		var inputs = line.Split(';').Select(part => part.Split(' ', StringSplitOptions.RemoveEmptyEntries)).Where(words => words.Length > 0).ToArray();
 		if (Application.platform == RuntimePlatform.WindowsPlayer)
 		{
-			Input.mouseHeld = numbers.Length > 0;
-			if (Input.mouseHeld) Input.mousePosition = new Vector3(Number(numbers[0][0]), Number(numbers[0][1]), 0f);
+			Input.mouseHeld = inputs.Length > 0;
+			if (Input.mouseHeld) Input.mousePosition = new Vector3(Number(inputs[0][0]), Number(inputs[0][1]), 0f);
 		}
 		else
 		{
-			Input.touches = numbers.Select(words => new Touch
+			Input.touches = inputs.Select(words => new Touch
 			{
 				fingerId = int.Parse(words[0]),
 				phase = Enum.Parse<TouchPhase>(words[1]),
