@@ -1,5 +1,6 @@
 // A small working replacement for Holoville.HOTween: HOTween.To tweens one Vector3 property, advanced once a frame by the engine's loop.
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 namespace Holoville.HOTween
@@ -35,7 +36,7 @@ namespace Holoville.HOTween
 				Object.DontDestroyOnLoad(keeper);
 				runner = keeper.AddComponent<Runner>();
 			}
-			runner.tweens.Add(new Tween { target = target, duration = duration, parms = parms });
+			runner.tweens.Add(new Tween { target = target, property = target.GetType().GetProperty(parms.property), duration = duration, parms = parms });
 		}
 
 		class Runner : MonoBehaviour
@@ -48,6 +49,7 @@ namespace Holoville.HOTween
 		class Tween
 		{
 			internal object target;
+			internal PropertyInfo property;
 			internal float duration, elapsed;
 			internal TweenParms parms;
 			Vector3 start;
@@ -55,7 +57,6 @@ namespace Holoville.HOTween
 			internal bool Advance()
 			{
 				var seconds = parms.update == UpdateType.TimeScaleIndependentUpdate ? Time.unscaledDeltaTime : Time.deltaTime;
-				var property = target.GetType().GetProperty(parms.property);
 				if (elapsed <= parms.delay) start = (Vector3)property.GetValue(target);
 				elapsed += seconds * parms.speed;
 				if (elapsed <= parms.delay) return false;
