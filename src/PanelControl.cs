@@ -60,7 +60,7 @@ public class PanelControl : MonoBehaviour
     {
         get
         {
-            _showed = gameObject.activeSelf;
+            _showed = _showed && gameObject.activeSelf;
             return _showed;
         }
     }

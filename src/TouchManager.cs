@@ -211,7 +211,7 @@ public class TouchManager : MonoBehaviour
 		{
 			for (int i = 0; i < touchCount; ++i)
 			{
-				float currentScreenVelocity = touches[i].deltaTouchPosition.magnitude / Time.deltaTime;
+				float currentScreenVelocity = touches[i].deltaTouchPosition.magnitude / Time.unscaledDeltaTime;
 				touches[i].lastScreenVelocity = touches[i].lastScreenVelocity * 0.5f + currentScreenVelocity * 0.5f;
                 touches[i].screenVelocity = touches[i].lastScreenVelocity;
 			}
@@ -296,7 +296,7 @@ public class TouchManager : MonoBehaviour
 	
 	void DefineClicked()
 	{
-		for (int index = 0; index < touchCount; ++index)
+		for (int index = 0; index < maxTouch; ++index)
 		{
 			if ((touches[index].touchPhase == TouchManager.MyTouchPhase.ENDED) ||
 				(touches[index].touchPhase == TouchManager.MyTouchPhase.CANCELED))

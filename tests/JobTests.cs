@@ -57,6 +57,8 @@ public class JobTests
 		Frames("200 200", (200f + distance) + " 200", "");
 		Assert.Equal(clicked, TouchManager.myTouch.clicked);
 		Assert.Equal(clicked ? new Vector3(200f + distance, 200f, 0f) : Vector3.zero, TouchManager.myTouch.clickedPosition);
+		Frames("");
+		Assert.False(TouchManager.myTouch.clicked);
 	}
 
 	[Fact]
@@ -150,6 +152,9 @@ public class JobTests
 		panel.audio.Stop();
 		panel.Hide();
 		Assert.False(panel.audio.isPlaying);
+		Assert.False(panel.Showed);
+		panel.Show();
+		Assert.True(Program.title.Showed);
 	}
 
 	[Fact]
@@ -158,6 +163,8 @@ public class JobTests
 		Frames("50 50", "");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(Program.pauseMenu.Showed);
+		Frames("200 200", "220 200", "240 200");
+		Assert.True(TouchManager.myTouch.screenVelocity > 0f);
 		Idle(36);
 		Assert.Equal(Vector3.zero, Program.title.transform.position);
 	}
