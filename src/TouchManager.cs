@@ -71,7 +71,7 @@ public class TouchManager : MonoBehaviour
 		DefineDeltaPosition();
 		DefineSwipeDirection();
 		DefineLastSwipeDirection();
-		DefineLastPostion();
+		DefineLastPosition();
 		DefineMyTouch();
 	}
 	
@@ -239,7 +239,7 @@ public class TouchManager : MonoBehaviour
 		}
 	}
 	
-	void DefineLastPostion()
+	void DefineLastPosition()
 	{
 		for (int index = 0; index < touchCount; ++index)
 		{
