@@ -204,8 +204,3 @@ namespace UnityEngine
 		}
 	}
 }
-
-namespace UnityEngine.UI
-{
-	public class Text { }
-}
